@@ -1,0 +1,8 @@
+public enum pt1_SongStyle
+{
+	classic,
+	pop,
+	rock,
+	jazz,
+	kids
+}
