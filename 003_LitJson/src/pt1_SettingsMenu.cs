@@ -35,6 +35,8 @@ public class pt1_SettingsMenu : MonoBehaviour {
         // Captured before the object hides itself, so Show and Hide keep this y and z and only
         // tween x.
         startPos = transform.localPosition;
+        isMute = PlayerPrefs.GetInt("isMute") == 1;
+        UpdateTextStates();
         gameObject.SetActive(false);
 	}
 	

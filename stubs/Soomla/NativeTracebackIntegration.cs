@@ -1,0 +1,14 @@
+// Stand-in for the Soomla Traceback SDK's integration base class: the six members that each
+// integration descriptor overrides and the SDK reads.
+namespace Soomla.Traceback
+{
+	public abstract class NativeTracebackIntegration
+	{
+		public abstract string GetIntegrationName ();
+		public abstract string GetIntegrationDisplayName ();
+		public abstract string GetIntegrationVersion ();
+		public abstract string[] GetDependencies ();
+		public abstract string GetiOSClassName ();
+		public abstract string GetAndroidClassName ();
+	}
+}
