@@ -150,6 +150,7 @@ public static class Scenes
 		pt1_MainMenu main = Add<pt1_MainMenu> ("MainMenu");
 		tk2dSprite mainBack = Sprite ("MainBack", main, 0, 0, 540, 960);
 		mainBack.gameObject.AddComponent<scale2Dtk> ().fitSpriteFullscreen = true;
+		Add<tk2dUILayout> ("MainPanel", main).gameObject.AddComponent<scaleFull2d> ();
 		string[] mainLabels = { "Classic", "Arcade", "Zen", "Relay", "Tournament", "Settings", "Help" };
 		for (int i = 0; i < mainLabels.Length; i++)
 			Label (mainLabels [i], mainBack, 0, 600 - i * 200);
@@ -211,7 +212,6 @@ public static class Scenes
 		info.tmInfo = Add<TextMeshProUGUI> ("tmInfo", info);
 
 		LoadingMenu loading = Add<LoadingMenu> ("LoadingMenu");
-		Add<tk2dUILayout> ("LoadingPanel", loading).gameObject.AddComponent<scaleFull2d> ();
 		Label ("Connecting...", loading);
 	}
 
