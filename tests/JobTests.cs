@@ -40,7 +40,10 @@ public class JobTests : GameTest
 	{
 		Run ("ActionMapper ClassicClick", "wait 0.2");
 		Assert.Equal (13, Game.classicModeTilesCount);
-		Tap (13);
+		Tap (1);
+		Run ("wait 2");
+		Assert.Equal ((pt1_GameState.play, 480f), (Game.state, Game.activeHeight));
+		Tap (12);
 		Assert.Contains ("sound victory", Log);
 		Assert.True (pt1_RestartMenu2.instance.isShow);
 		float best = PlayerPrefs.GetFloat ("Popcorn_2_classic_best");
@@ -219,6 +222,7 @@ public class JobTests : GameTest
 		Run ("SettingsMenu Rate");
 		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.dravolio.PianoTiles", Log);
 
+		pt1_SettingsMenu.isMute = false;
 		Run ("load Boot", "wait 0.1");
 		Assert.Equal ("クラシック", Text ("Classic"));
 		Assert.Equal (0f, AudioListener.volume);
@@ -232,7 +236,7 @@ public class JobTests : GameTest
 		Run ("HelpMenu Hide", "wait 0.3");
 		Assert.False (pt1_HelpMenu.instance.gameObject.activeSelf);
 		Run ("ActionMapper ZenClick", "ActionMapper InfoClick", "wait 0.3");
-		Assert.True (Obj ("iconZen").activeSelf);
+		Assert.True (pt1_InfoMenu.instance.iconStyle [2].activeSelf);
 		Assert.False (pt1_InfoMenu.instance.iconStyle [0].activeSelf);
 		Assert.Equal ("Tap as many tiles as you can before the time runs out.", pt1_InfoMenu.instance.tmInfo.text);
 	}

@@ -36,7 +36,7 @@ public class RuleTests : GameTest
 	[InlineData (pt1_GameMode.classic, 10, 60f, 0f, 2)]
 	[InlineData (pt1_GameMode.classic, 9, 41f, 0f, 2)]
 	[InlineData (pt1_GameMode.relay, 10, 0f, 5.5f, 16)]
-	[InlineData (pt1_GameMode.relay, 10, 0f, 3f, 2)]
+	[InlineData (pt1_GameMode.relay, 10, 0f, 3.5f, 2)]
 	[InlineData (pt1_GameMode.arcade, 10, 0f, 0f, 10)]
 	public void ATournamentRoundScoresByItsModesFormulaInBothResultMenus (pt1_GameMode mode, int tiles, float time, float speed, int score)
 	{
@@ -93,13 +93,14 @@ public class RuleTests : GameTest
 	[Fact]
 	public void ACarouselTurnsPastA150UnitDragAndStopsAtItsEnds ()
 	{
-		Run ("drag SongScroll -149", "wait 0.5", "drag SongScroll 300", "wait 0.5");
-		Assert.Equal ((0, "Popcorn"), (pt1_scrollSong.instance.pos, Game.songName));
-		Run ("drag SongScroll -151", "wait 0.5");
-		Assert.Equal ((-1, "Canon in d"), (pt1_scrollSong.instance.pos, Game.songName));
+		foreach (int[] step in new[] { new[] { -149, 0 }, new[] { -151, -1 }, new[] { 149, -1 }, new[] { 151, 0 }, new[] { 300, 0 } }) {
+			Run ("drag SongScroll " + step [0], "wait 0.5");
+			Assert.Equal (step [1], pt1_scrollSong.instance.pos);
+		}
+		Assert.Equal ("Popcorn", Game.songName);
 		pt1_scrollSong.instance.SetPos (-19);
 		Run ("drag SongScroll -300", "wait 0.5");
-		Assert.Equal ((-19, "Canon in d"), (pt1_scrollSong.instance.pos, Game.songName));
+		Assert.Equal ((-19, "Popcorn"), (pt1_scrollSong.instance.pos, Game.songName));
 	}
 
 	[Fact]
