@@ -10,7 +10,6 @@ namespace TMPro
 
 	public class TMP_TextInfo
 	{
-		public int characterCount;
 	}
 
 	public class TMP_Text : MonoBehaviour
@@ -20,7 +19,7 @@ namespace TMPro
 
 		public float preferredWidth { get { return text.Length * 50f; } }
 
-		public TMP_TextInfo GetTextInfo (string s) { return new TMP_TextInfo { characterCount = s.Length }; }
+		public TMP_TextInfo GetTextInfo (string s) { return new TMP_TextInfo (); }
 	}
 
 	public class TextMeshPro : TMP_Text

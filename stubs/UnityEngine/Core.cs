@@ -22,8 +22,6 @@ namespace UnityEngine
 		{
 			return EngineHost.SceneObjects ().Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<T> ().ToArray ();
 		}
-
-		public override string ToString () { return name; }
 	}
 
 	public class GameObject : Object
@@ -41,7 +39,6 @@ namespace UnityEngine
 			EngineHost.roots.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get { return active && !destroyed && (transform.parent == null ? !template : transform.parent.gameObject.activeInHierarchy); }
@@ -100,7 +97,6 @@ namespace UnityEngine
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 		public T GetComponentInChildren<T> () { return gameObject.GetComponentInChildren<T> (); }
 		public T GetComponentInParent<T> () { return gameObject.GetComponentInParent<T> (); }
-		public void SendMessage (string methodName, object value = null) { gameObject.SendMessage (methodName, value); }
 	}
 
 	public class Behaviour : Component

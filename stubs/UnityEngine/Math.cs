@@ -80,7 +80,6 @@ namespace UnityEngine
 	{
 		static System.Random random = new System.Random ();
 		public static int Range (int min, int max) { return random.Next (min, max); }
-		public static float Range (float min, float max) { return min + (float)random.NextDouble () * (max - min); }
 	}
 }
 

@@ -179,11 +179,8 @@ namespace UnityEngine
 	{
 		public class LocalUser
 		{
-			public bool authenticated;
-
 			public void Authenticate (Action<bool> callback)
 			{
-				authenticated = true;
 				callback (true);
 			}
 		}
@@ -212,7 +209,7 @@ namespace UnityEngine
 	{
 		Mesh meshInstance;
 
-		public Mesh mesh { get { return meshInstance ?? (meshInstance = new Mesh ()); } set { meshInstance = value; } }
+		public Mesh mesh { get { return meshInstance ?? (meshInstance = new Mesh ()); } }
 	}
 
 	public class MeshRenderer : Behaviour
