@@ -98,9 +98,9 @@ public static class Commands
 			Transform root = g.transform;
 			while (root.parent != null)
 				root = root.parent;
-			if (Mathf.Abs (root.position.x) >= 1080 || Mathf.Abs (g.transform.position.x) >= 1080 || (g.GetComponent<TMP_Text> () == null && g.GetComponent<tk2dSprite> () == null && g.GetComponent<MeshFilter> () == null))
-				continue;
 			TMP_Text text = g.GetComponent<TMP_Text> ();
+			if (Mathf.Abs (root.position.x) >= 1080 || Mathf.Abs (g.transform.position.x) >= 1080 || (text == null && g.GetComponent<tk2dSprite> () == null && g.GetComponent<MeshFilter> () == null))
+				continue;
 			Debug.Log (Path (g.transform) + " " + g.transform.position + (text != null ? " \"" + text.text + "\"" : ""));
 		}
 	}

@@ -114,7 +114,7 @@ public static class Scenes
 		config.sndVictory = AudioClip.Create ("victory", 88200, 1, 44100, false);
 		config.sndTimeOut = AudioClip.Create ("timeOut", 44100, 1, 44100, false);
 		Add<AppodealManager> ("AppodealManager");
-		Add<pt1_ActionMapper> ("ActionMapper");
+		GameObject actions = Add<pt1_ActionMapper> ("ActionMapper").gameObject;
 		Sprite ("Background", null, 0, 0, 1080, 1920).gameObject.AddComponent<spriteColor2Dtk> ();
 
 		// The round: tiles scroll under the song choice, which the first tap hides.
@@ -190,15 +190,15 @@ public static class Scenes
 		tour.rowContent = Obj ("Content", tourArea).transform;
 		tour.rowPrefab = RowPrefab ();
 		tour.tmResultScore = Label ("tmResultScore", tour, 0, 700);
-		tour.tmAgain = Label ("tmAgain", Button ("btnAgain", tour, 0, -800, EngineHost.SceneObjects ().First (g => g.name == "ActionMapper"), "TournirPlayClick"));
+		tour.tmAgain = Label ("tmAgain", Button ("btnAgain", tour, 0, -800, actions, "TournirPlayClick"));
 
 		pt1_RestartMenu restart = Add<pt1_RestartMenu> ("RestartMenu", null, 1080);
-		GameObject[] parts = ResultParts (restart, out restart.textScore, out restart.textBest, out restart.textSongName, out restart.textRestart, out restart.textRestartDisabled);
+		GameObject[] parts = ResultParts (restart, actions, out restart.textScore, out restart.textBest, out restart.textSongName, out restart.textRestart, out restart.textRestartDisabled);
 		restart.buttonRestart = parts [0];
 		restart.buttonRestartDisabled = parts [1];
 		restart.iconStyle = Icons (restart, modeIcons);
 		pt1_RestartMenu2 restart2 = Add<pt1_RestartMenu2> ("RestartMenu2", null, 1080);
-		parts = ResultParts (restart2, out restart2.textScore, out restart2.textBest, out restart2.textSongName, out restart2.textRestart, out restart2.textRestartDisabled);
+		parts = ResultParts (restart2, actions, out restart2.textScore, out restart2.textBest, out restart2.textSongName, out restart2.textRestart, out restart2.textRestartDisabled);
 		restart2.buttonRestart = parts [0];
 		restart2.buttonRestartDisabled = parts [1];
 		restart2.iconStyle = Icons (restart2, modeIcons);
@@ -216,13 +216,12 @@ public static class Scenes
 	}
 
 	/// <summary>The texts and buttons both result menus share; returns the live and the greyed continue button.</summary>
-	static GameObject[] ResultParts (Component menu, out TextMeshPro score, out TextMeshPro best, out TextMeshPro songName, out TextMeshPro restart, out TextMeshPro restartDisabled)
+	static GameObject[] ResultParts (Component menu, GameObject actions, out TextMeshPro score, out TextMeshPro best, out TextMeshPro songName, out TextMeshPro restart, out TextMeshPro restartDisabled)
 	{
 		songName = Label ("textSongName", menu, 0, 600);
 		Sprite ("noteIcon", songName).gameObject.AddComponent<pt1_AlignByText> ();
 		score = Label ("textScore", menu, 0, 300);
 		best = Label ("textBest", menu, 0, 150);
-		GameObject actions = EngineHost.SceneObjects ().First (g => g.name == "ActionMapper");
 		tk2dUIItem live = Button ("buttonRestart", menu, 0, -200, actions, "ContinueClick");
 		restart = Label ("textRestart", live);
 		GameObject disabled = Obj ("buttonRestartDisabled", menu, 0, -200);

@@ -194,9 +194,8 @@ namespace UnityEngine
 		/// <summary>Takes a built object out of the scene: a template for Instantiate.</summary>
 		public static GameObject MakePrefab (GameObject go)
 		{
-			go.transform.SetParent (null, false);
-			roots.Remove (go);
 			go.template = true;
+			go.transform.SetParent (null, false);
 			return go;
 		}
 
