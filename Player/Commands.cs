@@ -32,10 +32,10 @@ public static class Commands
 			case "white":
 				pt1_Tile tile = UnityEngine.Object.FindObjectsOfType<pt1_Tile> ().Where (t => !t.pressed).OrderBy (t => t.idTile).First ();
 				Vector3 p = tile.transform.localPosition;
-				// The miss field counts columns from the left edge: one column beside the tile.
-				int column = (Mathf.RoundToInt (p.x + 405) / 270 + 1) % 4;
+				// The miss field reads the hit in the tiles' centred frame: one column beside the tile.
+				float beside = p.x < 405 ? p.x + 270 : p.x - 270;
 				tk2dUIItem target = w [0] == "tile" ? tile.GetComponent<tk2dUIItem> () : Find ("MissField").GetComponent<tk2dUIItem> ();
-				EngineHost.Dispatch (() => target.Press (w [0] == "tile" ? p : new Vector3 (column * 270 + 135, p.y, 0)));
+				EngineHost.Dispatch (() => target.Press (w [0] == "tile" ? p : new Vector3 (beside, p.y, 0)));
 				break;
 			case "drag":
 				GameObject carousel = Find (w [1]);

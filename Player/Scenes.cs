@@ -124,7 +124,7 @@ public static class Scenes
 		pt1_scrollStyle styles = Add<pt1_scrollStyle> ("StyleScroll", bottom.transform, 0, 250);
 		styles.slideWidth = 1080;
 		styles.items = styleNames.Concat (new[] { "Tournament" }).Select ((n, i) => Label (n, styles, i < 5 ? i * 1080 : 0).gameObject).ToArray ();
-		pt1_scrollSong songs = Add<pt1_scrollSong> ("SongScroll", bottom.transform);
+		pt1_scrollSong songs = Add<pt1_scrollSong> ("SongScroll", Obj ("Songs", bottom.transform, -540).transform);
 		songs.slideWidth = 700;
 		styles.songsContent = songs.gameObject;
 		TextMeshPro songLabel = Label ("SongLabel", null);
@@ -178,7 +178,7 @@ public static class Scenes
 		scores.tmTopLabel = Label ("tmTopLabel", scores, 0, 850);
 		tk2dUIScrollableArea scoresArea = Add<tk2dUIScrollableArea> ("ScrollArea", scores);
 		scoresArea.ContentLength = 70 * 200;
-		scores.rowContent = Obj ("Content", scoresArea).transform;
+		scores.rowContent = Obj ("Content", scoresArea).AddComponent<RowList> ().transform;
 		scores.rowPrefab = RowPrefab ();
 		scores.selectorMenu = Selectors (scores, 110);
 		scores.selector = Sprite ("selector", scores, 0, -300).gameObject;
@@ -187,7 +187,7 @@ public static class Scenes
 		Label ("Tournament", tour, 0, 850);
 		tk2dUIScrollableArea tourArea = Add<tk2dUIScrollableArea> ("ScrollArea", tour);
 		tourArea.ContentLength = 8 * 200;
-		tour.rowContent = Obj ("Content", tourArea).transform;
+		tour.rowContent = Obj ("Content", tourArea).AddComponent<RowList> ().transform;
 		tour.rowPrefab = RowPrefab ();
 		tour.tmResultScore = Label ("tmResultScore", tour, 0, 700);
 		tour.tmAgain = Label ("tmAgain", Button ("btnAgain", tour, 0, -800, actions, "TournirPlayClick"));
@@ -230,5 +230,15 @@ public static class Scenes
 		Label ("Menu", Button ("btnMenu", menu, -300, -600, actions, "MenuClick"));
 		Label ("Scores", Button ("btnScores", menu, 300, -600, actions, "ScoresClick"));
 		return new[] { live.gameObject, disabled };
+	}
+}
+
+/// <summary>The scene's list layout: stands the rows added under it one under another, 200 apart.</summary>
+public class RowList : MonoBehaviour
+{
+	void OnTransformChildrenChanged ()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+			transform.GetChild (i).localPosition = new Vector3 (0, i * -200, 0);
 	}
 }

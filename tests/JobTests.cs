@@ -11,6 +11,19 @@ public class JobTests : GameTest
 		return Obj (name).GetComponent<TMP_Text> ().text;
 	}
 
+	/// <summary>The current song's label stands mid-screen with its note icon beside it.</summary>
+	static void AssertCentred (string song)
+	{
+		Transform label = EngineHost.SceneObjects ().Select (g => g.transform).Single (t => t.name == "SongLabel(Clone)" && t.GetComponent<TMP_Text> ().text == song);
+		Assert.Equal (0f, label.position.x);
+		Assert.InRange (label.GetChild (0).position.x, 1f, 539f);
+	}
+
+	static float[] RowYs (Transform content)
+	{
+		return content.Cast<Transform> ().Select (r => r.localPosition.y).ToArray ();
+	}
+
 	[Fact]
 	public void BootLoadsMainAtItsFirstFrameAndLogsAClick ()
 	{
@@ -27,6 +40,7 @@ public class JobTests : GameTest
 		Run ("drag StyleScroll -300", "wait 0.5", "drag SongScroll -200", "wait 0.5");
 		Assert.Equal (pt1_SongStyle.pop, Game.songStyle);
 		Assert.Equal ("À toi", Game.songName);
+		AssertCentred ("À toi");
 		Assert.Equal (new[] { 2, 1, 1, 0, 0, 0, 1 }, Game.tileNotes.Select (t => t.notes.Length));
 		Assert.Equal (new[] { 48, 55 }, Game.tileNotes [0].notes.Select (n => n.tone));
 		Run ("drag StyleScroll 300", "wait 0.5");
@@ -110,10 +124,17 @@ public class JobTests : GameTest
 	[Fact]
 	public void ATapOnWhiteBlinksARedTileAndEndsTheRound ()
 	{
-		Run ("ActionMapper ClassicClick", "wait 0.2", "tile", "white");
+		Run ("ActionMapper ClassicClick", "wait 0.2", "tile");
+		Transform tile = Object.FindObjectsOfType<pt1_Tile> ().Single (t => t.idTile == 1).transform;
+		tile.localPosition = new Vector3 (135, tile.localPosition.y, 0);
+		Vector3 next = tile.position;
+		Run ("white");
 		Assert.Contains ("sound tileMiss", Log);
 		Assert.Equal (pt1_GameState.blink_tile, Game.state);
-		Assert.Single (Object.FindObjectsOfType<pt1_RedTile> ());
+		Vector3 red = Object.FindObjectsOfType<pt1_RedTile> ().Single ().transform.position;
+		Assert.Equal (next.y, red.y);
+		Assert.Equal (270f, Mathf.Abs (red.x - next.x));
+		Assert.Contains (red.x, new[] { -405f, -135f, 135f, 405f });
 		Run ("wait 1.2");
 		Assert.Equal (pt1_GameState.finish, Game.state);
 		Assert.True (pt1_RestartMenu2.instance.isShow);
@@ -159,7 +180,9 @@ public class JobTests : GameTest
 	{
 		Run ("ActionMapper TournirClick", "wait 0.5");
 		Assert.Equal ("Play", pt1_TourMenu.instance.tmAgain.text);
+		Assert.Equal (Enumerable.Range (0, 8).Select (i => i * -200f), RowYs (pt1_TourMenu.instance.rowContent));
 		Run ("press btnAgain", "wait 0.3");
+		AssertCentred ("Final Countdown");
 		Assert.Equal (pt1_GameMode.classic, Game.mode);
 		Assert.Equal ("Final Countdown", Game.songName);
 		Assert.Equal (100, Game.classicModeTilesCount);
@@ -186,12 +209,14 @@ public class JobTests : GameTest
 	[Fact]
 	public void TheScoresTableShowsEachBestHighlightsTheSongAndPlaysATappedRow ()
 	{
-		Run ("ActionMapper ClassicClick", "wait 0.2");
-		Tap (13);
+		Run ("drag SongScroll -200", "wait 0.5", "ActionMapper ClassicClick", "wait 0.2");
+		Tap (Game.classicModeTilesCount);
 		Run ("wait 1.5", "ActionMapper ScoresClick", "wait 0.6");
-		pt1_ScoresRow popcorn = pt1_ScoresMenu.instance.rowContent.GetChild (0).GetComponent<pt1_ScoresRow> ();
-		Assert.Equal ("Best: " + Game.levelBeginTime.ToString ("F1") + " sec", popcorn.tmSongScore.text);
-		Assert.NotEqual (1f, popcorn.tmSongName.transform.localScale.x);
+		Assert.Equal (Enumerable.Range (0, 70).Select (i => i * -200f), RowYs (pt1_ScoresMenu.instance.rowContent));
+		pt1_ScoresRow canon = pt1_ScoresMenu.instance.rowContent.GetChild (1).GetComponent<pt1_ScoresRow> ();
+		Assert.Equal ("Best: " + Game.levelBeginTime.ToString ("F1") + " sec", canon.tmSongScore.text);
+		Assert.NotEqual (1f, canon.tmSongName.transform.localScale.x);
+		Assert.Equal (-50f / (70 * 200 - 920), pt1_ScoresMenu.instance.GetComponentInChildren<tk2dUIScrollableArea> ().Value);
 		Run ("press btnStart 22", "wait 0.3");
 		Assert.Equal ("À toi", Game.songName);
 		Assert.Equal (pt1_GameMode.classic, Game.mode);

@@ -142,6 +142,9 @@ namespace UnityEngine
 				EngineHost.roots.Add (gameObject);
 			if (worldPositionStays)
 				position = world;
+			if (p != null)
+				foreach (MonoBehaviour b in p.gameObject.components.OfType<MonoBehaviour> ().ToArray ())
+					EngineHost.Call (b, "OnTransformChildrenChanged", null, false);
 			if (gameObject.activeInHierarchy)
 				EngineHost.AwakeAll (gameObject);
 		}
