@@ -113,8 +113,16 @@ public class JobTests : GameTest
 	[Fact]
 	public void ATappedTilePlaysItsNotesAndNothingWhenMuted ()
 	{
-		Run ("ActionMapper ClassicClick", "wait 0.2", "tile", "wait 0.5");
+		Run ("ActionMapper ZenClick", "wait 0.2", "tile", "wait 0.5");
 		Assert.Contains ("sound 54 volume 1", Log);
+		Assert.Contains ("sound 61 volume 0.8", Log);
+		Tap (12);
+		Run ("wait 0.5");
+		ClearLog ();
+		Run ("tile", "wait 0.05");
+		Assert.Contains ("sound 54 volume 1", Log);
+		Assert.DoesNotContain ("sound 61", Log);
+		Run ("wait 0.2");
 		Assert.Contains ("sound 61 volume 0.8", Log);
 		Run ("SettingsMenu SwitchMute");
 		Tap (2);
@@ -283,7 +291,10 @@ public class JobTests : GameTest
 	[Fact]
 	public void TheTileFieldBuildsRowsOfFourAheadAndRemovesTilesBelowTheScreen ()
 	{
-		Run ("load Tiles", "wait 1");
+		Run ("load Tiles", "wait 0.01");
+		Mesh first = Object.FindObjectsOfType<TileElement> ().First ().GetComponent<MeshFilter> ().mesh;
+		Run ("wait 1");
+		Assert.False (first);
 		TileElement[] tiles = Object.FindObjectsOfType<TileElement> ();
 		Assert.All (tiles.GroupBy (t => t.initOff), row => Assert.Equal (new[] { 0f, 270f, 540f, 810f }, row.Select (t => t.transform.position.x).OrderBy (x => x)));
 		Assert.All (tiles, t => Assert.True (t.transform.position.y >= -480));

@@ -22,13 +22,18 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void LoadSoundWrapsATonePastEitherEndByOneCycle ()
+	public void LoadSoundAndAPlayedNoteWrapATonePastEitherEndByOneCycle ()
 	{
 		Game.sounds = new AudioClip[100];
 		CallPrivate ("LoadSound", -1);
 		CallPrivate ("LoadSound", 100);
 		Assert.Equal ("99", Game.sounds [99].name);
 		Assert.Equal ("0", Game.sounds [0].name);
+		typeof(pt1_Game).GetField ("notes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Game, new[] { new pt1_Note { tone = -1, played = -1 } });
+		CallPrivate ("PrepareNotes", 250f);
+		Game.activeHeight = 1;
+		Game.CheckNotesForTile (new GameObject ().AddComponent<pt1_Tile> ());
+		Assert.Contains ("sound 99 volume", Log);
 	}
 
 	[Theory]

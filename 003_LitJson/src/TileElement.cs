@@ -29,6 +29,7 @@ public class TileElement : MonoBehaviour
 		transform.position = pos;
 		// The tile is removed only once its whole height is below y = 0.
 		if (pos.y < -height) {
+			Destroy (GetComponent<MeshFilter> ().mesh);
 			Destroy (gameObject);
 		}
 	}

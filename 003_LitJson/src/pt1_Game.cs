@@ -670,9 +670,9 @@ public class pt1_Game : MonoBehaviour {
             bool condition = false;
 
 
-            // A note plays once the scroll passes its fraction of the period, so the notes within
-            // a tile sound in sequence.
-            condition = tileNotes[ntId].notes[j].time / notePeriod < activeHeight / 480;
+            // A note plays once the scroll passes its fraction of the period, counted from the
+            // song loop the tile is in, so the notes within a tile sound in sequence.
+            condition = tile.idTile - ntId + tileNotes[ntId].notes[j].time / notePeriod < activeHeight / 480;
 
 
             
@@ -680,7 +680,8 @@ public class pt1_Game : MonoBehaviour {
             {
                 tileNotes[ntId].notes[j].played = tile.idTile;
 
-                PlayClipAtPoint(sounds[tileNotes[ntId].notes[j].tone],
+                // Wraps the tone as LoadSound cached it.
+                PlayClipAtPoint(sounds[(tileNotes[ntId].notes[j].tone + sounds.Length) % sounds.Length],
                     Vector3.zero, 
                     tileNotes[ntId].notes[j].track == firstTrack ? 1.0f : 0.8f, tileNotes[ntId].notes[j].duration * speed / 4);
             }

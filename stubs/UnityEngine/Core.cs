@@ -16,6 +16,8 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj, float t = 0) { EngineHost.Destroy (obj, t); }
 
+		public static implicit operator bool (Object obj) { return obj != null && !obj.destroyed; }
+
 		public static T Instantiate<T> (T original) where T : Object { return (T)EngineHost.Clone (original); }
 
 		public static T[] FindObjectsOfType<T> () where T : Object
@@ -359,9 +361,10 @@ namespace UnityEngine
 		{
 			GameObject go = obj as GameObject;
 			if (go == null) {
-				Component c = (Component)obj;
-				c.destroyed = true;
-				c.gameObject.components.Remove (c);
+				obj.destroyed = true;
+				Component c = obj as Component;
+				if (c != null)
+					c.gameObject.components.Remove (c);
 				return;
 			}
 			if (go.destroyed)
