@@ -11,11 +11,15 @@ public class RuleTests : GameTest
 		typeof(pt1_Game).GetMethod (method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke (Game, new[] { arg });
 	}
 
+	static void SetNotes (params pt1_Note[] notes)
+	{
+		typeof(pt1_Game).GetField ("notes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Game, notes);
+	}
+
 	[Fact]
 	public void PrepareNotesShiftsToZeroAndGivesEachPeriodATileEmptyOnesIncluded ()
 	{
-		pt1_Note[] notes = new[] { 1000, 1250, 2000 }.Select (t => new pt1_Note { time = t }).ToArray ();
-		typeof(pt1_Game).GetField ("notes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Game, notes);
+		SetNotes (new[] { 1000, 1250, 2000 }.Select (t => new pt1_Note { time = t }).ToArray ());
 		CallPrivate ("PrepareNotes", 250f);
 		Assert.Equal (new[] { 1, 1, 0, 0, 1 }, Game.tileNotes.Select (t => t.notes.Length));
 		Assert.Equal (new[] { 0, 250, 1000 }, Game.tileNotes.SelectMany (t => t.notes).Select (n => n.time));
@@ -29,7 +33,7 @@ public class RuleTests : GameTest
 		CallPrivate ("LoadSound", 100);
 		Assert.Equal ("99", Game.sounds [99].name);
 		Assert.Equal ("0", Game.sounds [0].name);
-		typeof(pt1_Game).GetField ("notes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Game, new[] { new pt1_Note { tone = -1, played = -1 } });
+		SetNotes (new pt1_Note { tone = -1, played = -1 });
 		CallPrivate ("PrepareNotes", 250f);
 		Game.activeHeight = 1;
 		Game.CheckNotesForTile (new GameObject ().AddComponent<pt1_Tile> ());
