@@ -82,7 +82,7 @@ public class pt1_Game : MonoBehaviour {
     {
         GameObject gameObject = new GameObject("One shot audio");
         gameObject.transform.position = position;
-        AudioSource audioSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
         audioSource.clip = clip;
         audioSource.volume = volume;
         
@@ -354,9 +354,7 @@ public class pt1_Game : MonoBehaviour {
 		{
 			JsonData noteNode = notesNode[i];
 
-			pt1_Note note;
-
-			note = new pt1_Note();
+			pt1_Note note = new pt1_Note();
 
 			note.time = (int)noteNode["time"];
 			// The song's transpose is applied before the sound is cached, so the tone index
@@ -550,7 +548,7 @@ public class pt1_Game : MonoBehaviour {
         pt1_RedTile[] redTiles = FindObjectsOfType<pt1_RedTile>();
         foreach (pt1_RedTile t in redTiles)
         {
-            Destroy(t.gameObject);;
+            Destroy(t.gameObject);
         }
 
         UpdateTiles();
@@ -642,7 +640,6 @@ public class pt1_Game : MonoBehaviour {
         Vector3 pos = missField.GetComponent<tk2dUIItem>().hitPosition;
 
         int x = (int)Mathf.Floor(pos.x / 270);
-        int y = (int)Mathf.Floor(pos.y / 480);
         // Converts the touch y to a row id, using the same 240 and 960 offsets that place the red
         // tile below.
         int missTileId = Mathf.RoundToInt((pos.y+activeHeight - 240 + 960) / 480);
@@ -667,15 +664,10 @@ public class pt1_Game : MonoBehaviour {
                 continue;
             }
 
-            bool condition = false;
-
-
             // A note plays once the scroll passes its fraction of the period, counted from the
             // song loop the tile is in, so the notes within a tile sound in sequence.
-            condition = tile.idTile - ntId + tileNotes[ntId].notes[j].time / notePeriod < activeHeight / 480;
+            bool condition = tile.idTile - ntId + tileNotes[ntId].notes[j].time / notePeriod < activeHeight / 480;
 
-
-            
             if(condition)
             {
                 tileNotes[ntId].notes[j].played = tile.idTile;

@@ -47,7 +47,7 @@ public class pt1_RestartMenu : MonoBehaviour
 		{
 			isShown = true;
 			AppodealManager.instance.ShowAds();
-		}else if(pt1_Game.instance.isTournir){
+		}else{
 			AppodealManager.instance.ShowTurnirAds();
 		}
 
@@ -176,7 +176,7 @@ public class pt1_RestartMenu : MonoBehaviour
 			{
 				// A stored value below 0.1 means no time was saved yet, since GetFloat returns 0
 				// for a missing key; lower times are better here.
-				if((levelTime < classicBest || classicBest < 0.1f))
+				if(levelTime < classicBest || classicBest < 0.1f)
 				{
 					classicBest = levelTime;
 					PlayerPrefs.SetFloat(pt1_Game.instance.songName + "_" + pt1_SongsConfig.instance.GetSelectedOption(pt1_Game.instance.mode) + "_classic_best", classicBest);
@@ -187,7 +187,7 @@ public class pt1_RestartMenu : MonoBehaviour
 			}	
 
 			textBest.text += classicBest < 0.1f ? "-" : classicBest.ToString("F1") + " " + pt1_SongsConfig.instance.GetModeMetrics(pt1_Game.instance.mode);
-			textScore.text = (levelTime).ToString("F1") + " " + LocalizationManager.GetText("sec");
+			textScore.text = levelTime.ToString("F1") + " " + LocalizationManager.GetText("sec");
 			if(pt1_Game.instance.idActiveTile < pt1_Game.instance.classicModeTilesCount)
 			{
 				int rndPhraseId = UnityEngine.Random.Range(0,3);

@@ -143,7 +143,7 @@ public class pt1_RestartMenu2 : MonoBehaviour
 			{
 				// Below 0.1 counts as no best yet, since a missing key reads as 0; otherwise the
 				// shorter time wins.
-				if((levelTime < classicBest || classicBest < 0.1f))
+				if(levelTime < classicBest || classicBest < 0.1f)
 				{
 					classicBest = levelTime;
 					PlayerPrefs.SetFloat(pt1_Game.instance.songName + "_" + pt1_SongsConfig.instance.GetSelectedOption(pt1_Game.instance.mode) + "_classic_best", classicBest);
@@ -155,7 +155,7 @@ public class pt1_RestartMenu2 : MonoBehaviour
 			}	
 			
 			textBest.text += classicBest < 0.1f ? "-" : classicBest.ToString("F1") + " " + pt1_SongsConfig.instance.GetModeMetrics(pt1_Game.instance.mode);
-			textScore.text = (levelTime).ToString("F1") + " " + LocalizationManager.GetText("sec");
+			textScore.text = levelTime.ToString("F1") + " " + LocalizationManager.GetText("sec");
 			if(pt1_Game.instance.idActiveTile < pt1_Game.instance.classicModeTilesCount)
 			{
 				int rndPhraseId = UnityEngine.Random.Range(0,3);

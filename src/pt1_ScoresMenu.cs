@@ -40,7 +40,7 @@ public class pt1_ScoresMenu : MonoBehaviour
 			int num = 0;
 			foreach(pt1_SongInfo song in songs)
 			{
-				pt1_ScoresRow r = (pt1_ScoresRow) Instantiate(rowPrefab);
+				pt1_ScoresRow r = Instantiate(rowPrefab);
 				r.transform.SetParent(rowContent, false);
 				r.btnStart.OnDownUIItem += rowDown;
 				r.songNum = num;

@@ -29,7 +29,7 @@ public class pt1_Tile : MonoBehaviour
 		Vector3 pos = transform.localPosition;
 		// Rows are 480 units apart and scroll down by activeHeight. For example, idTile 2 at
 		// activeHeight 0 gives 960 + 240 - 960 = 240.
-		pos.y = (idTile) * 480f - pt1_Game.instance.activeHeight + 240 - 1920 * 0.5f;
+		pos.y = idTile * 480f - pt1_Game.instance.activeHeight + 240 - 1920 * 0.5f;
 		pos.z = pos.y / 1920f;
 		// Below -1200 the tile is never repositioned. An unpressed tile ends the run; a pressed
 		// one gets a final note check before it is destroyed.

@@ -145,7 +145,7 @@ public class pt1_TourMenu : MonoBehaviour
 			// give 500 / 1000 = 0.5.
 			float val = -(pos + 250) / (scroll.ContentLength - 920f);
 			DOTween.To (() => scroll.Value, x => scroll.Value = x, val, 0.2f).OnComplete (
-			() => {});;
+			() => {});
 		}
 		LocalizationManager.TranslateAllObjects ();
 		// This runs after the translation pass, so the row and score texts it writes are the last

@@ -50,7 +50,7 @@ public class pt1_scrollStyle:pt1_scrollContentStickH
 			}
 			int c = 0;
 			foreach (pt1_SongInfo song in songs) {
-				GameObject go = Instantiate (prefabSong) as GameObject;
+				GameObject go = Instantiate (prefabSong);
 				go.transform.SetParent (songsContent.transform, false);
 				// Labels are 700 units apart starting at 540, so the third song sits at x = 1940.
 				go.transform.localPosition = new Vector3 (c * 700 + 540, go.transform.localPosition.y, 0);
