@@ -24,7 +24,7 @@ public class TileGenerator : MonoBehaviour
 		// Keeps the 270:480 tile ratio, so tileH is 480 at tileW 270.
 		tileH = 480 * tileW / 270;
 		// Four columns fill the view width. At aspect 0.5625 this gives 1080 / 0.5625 = 1920.
-		camH = tileW * 4 / Camera.main.aspect;
+		camH = tileW * cols / Camera.main.aspect;
 		Camera.main.transform.position = new Vector3 (tileW * 2, camH * 0.5f, -camH * 0.5f);
 		lastGenY = 0;
 		levelProgress = 0;
@@ -49,13 +49,13 @@ public class TileGenerator : MonoBehaviour
 		GameObject go = new GameObject ("tile");
 		MeshFilter mf = go.AddComponent<MeshFilter> ();
 		Mesh mesh = mf.mesh;
-		Vector3[] verticles = new Vector3[]{
+		Vector3[] vertices = new Vector3[]{
 			new Vector3 (0, 0, 0),
 			new Vector3 (0, tileH, 0),
 			new Vector3 (tileW, tileH, 0),
 			new Vector3 (tileW, 0, 0)
 		};
-		mesh.vertices = verticles;
+		mesh.vertices = vertices;
 		int[] triangles = new int[]{ 0, 1, 2, 0, 2, 3 };
 		mesh.triangles = triangles;
 		Vector2[] uv = new Vector2[]{ new Vector2 (0, 0), new Vector2 (0, 1), new Vector2 (1, 1), new Vector2 (1, 0) };

@@ -66,10 +66,10 @@ public class pt1_RestartMenu : MonoBehaviour
 				{
 					// Finishing a classic run under 53 seconds earns a bonus that grows with the
 					// square of the time saved, e.g. 41 seconds gives 12 * 12 / 6 = 24.
-					float time2 = 53.0f - pt1_Game.instance.levelBeginTime;
-					if(time2 > 0.0f)
+					float timeSaved = 53.0f - pt1_Game.instance.levelBeginTime;
+					if(timeSaved > 0.0f)
 					{
-						score = Mathf.RoundToInt(time2 * time2 / 6);
+						score = Mathf.RoundToInt(timeSaved * timeSaved / 6);
 					}
 				}
 				// Every mode but arcade and zen also adds one point per four tiles reached, with
@@ -106,7 +106,7 @@ public class pt1_RestartMenu : MonoBehaviour
 				if(AppodealManager.instance.gameCenterLogin)
 				{
 					string tournamentLeaderboard = "PianoTilesTournament";
-					Action<bool> ach2 = (bool success) =>
+					Action<bool> onReported = (bool success) =>
 					{
 						if(success)
 						{
@@ -117,7 +117,7 @@ public class pt1_RestartMenu : MonoBehaviour
 							Debug.Log("Failed to report score");
 						}
 					};
-					Social.ReportScore(best, tournamentLeaderboard, ach2);
+					Social.ReportScore(best, tournamentLeaderboard, onReported);
 				}
 			}	
 		

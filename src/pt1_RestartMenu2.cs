@@ -57,10 +57,10 @@ public class pt1_RestartMenu2 : MonoBehaviour
 				{
 					// A classic finish under 53 seconds adds the square of the seconds saved
 					// divided by 6, e.g. 41 seconds gives 24.
-					float time2 = 53.0f - pt1_Game.instance.levelBeginTime;
-					if(time2 > 0.0f)
+					float timeSaved = 53.0f - pt1_Game.instance.levelBeginTime;
+					if(timeSaved > 0.0f)
 					{
-						score = Mathf.RoundToInt(time2 * time2 / 6);
+						score = Mathf.RoundToInt(timeSaved * timeSaved / 6);
 					}
 				}
 				// One extra point per four tiles reached, using integer division.

@@ -169,10 +169,10 @@ public class pt1_ScoresMenu : MonoBehaviour
 
 	public void SetSelectorPos(pt1_GameMode mode, int index)
 	{
-		Vector3 tr = selector.transform.localPosition;
+		Vector3 pos = selector.transform.localPosition;
 		// The selector sits at -110, 0 or 110 for option 0, 1 or 2.
-		tr.x = (index - 1) * 110;
-		selector.transform.localPosition = tr;
+		pos.x = (index - 1) * 110;
+		selector.transform.localPosition = pos;
 	}
 
 	/// <summary>

@@ -97,10 +97,10 @@ public class pt1_SettingsMenu : MonoBehaviour {
         Transform trCurLang = panelLang.transform.FindChild(LocalizationManager.currentLanguage);
         if (trCurLang != null)
         {
-            GameObject trSelected = trCurLang.FindChild("Selected").gameObject;
-            TextMeshPro tm = trSelected.GetComponent<TextMeshPro>();
+            GameObject selected = trCurLang.FindChild("Selected").gameObject;
+            TextMeshPro tm = selected.GetComponent<TextMeshPro>();
             tm.text = LocalizationManager.GetText("Selected");
-            trSelected.SetActive(true);
+            selected.SetActive(true);
         }
         
        

@@ -12,7 +12,7 @@ public abstract class pt1_scrollContentStickH:MonoBehaviour
 	float from;
 	float snapBackVelocity;
 
-	bool isChanche;
+	bool isChanged;
 
 	protected virtual void Start ()
 	{
@@ -30,10 +30,10 @@ public abstract class pt1_scrollContentStickH:MonoBehaviour
 				res = pos * slideWidth;
 				snapBackVelocity = 0;
 				stick = false;
-				if (isChanche) {
+				if (isChanged) {
 					OnChange ();
 				}
-				isChanche = false;
+				isChanged = false;
 			}
 			transform.localPosition = new Vector3 (res, transform.localPosition.y, 0);
 		}
@@ -52,14 +52,14 @@ public abstract class pt1_scrollContentStickH:MonoBehaviour
 			if (pos > 0) {
 				pos = 0;
 			} else {
-				isChanche = true;
+				isChanged = true;
 			}
 		} else if (transform.localPosition.x < from - 150) {
 			pos--;
 			if (pos < -(transform.childCount - 1)) {
 				pos = -(transform.childCount - 1);
 			} else {
-				isChanche = true;
+				isChanged = true;
 			}
 		}
 		snapBackVelocity = 0;
