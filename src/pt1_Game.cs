@@ -556,51 +556,47 @@ public class pt1_Game : MonoBehaviour {
 
     void UpdateTiles()
     {
+        // Keeps tiles spawned up to 4 rows (1920) ahead of the view. In classic, spawning
+        // stops at the tile count.
+        while (activeHeight>=idTileNote*480-1920)
         {
-            // Keeps tiles spawned up to 4 rows (1920) ahead of the view. In classic, spawning
-            // stops at the tile count.
-            while (activeHeight>=idTileNote*480-1920)
+            if(mode == pt1_GameMode.classic && idTileNote >= classicModeTilesCount)
             {
-                if(mode == pt1_GameMode.classic && idTileNote >= classicModeTilesCount)
-                {
-                    return;
-                }
-
-                GameObject tileObj = Instantiate(tilePrefabs[(int)songStyle]);
-                tileObj.transform.SetParent(transform, false);
-                // Picks one of 4 columns, each 270 wide and centred on 0. The possible x values
-                // are -405, -135, 135 and 405.
-                tileObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(0, 4) * 270 - 540 + 135, 2400, 0);
-
-                pt1_Tile tile = tileObj.GetComponent<pt1_Tile>();
-
-                tile.idTile = idTileNote;
-
-
-                {
-                    // Tile ids wrap over the song, so endless modes loop the notes.
-                    if (tileNotes[idTileNote % tileNotes.Length].notes.Length == 0)
-                    {
-                        GameObject delay = Instantiate(delayIcon);
-                        delay.transform.SetParent(tileObj.transform, false);
-                        delay.transform.localPosition = Vector3.zero;
-                        tile.delayTile = true;
-                    }
-                }
-                nextHeight += 480;
-
-
-
-                if (idTileNote == 0)
-                {
-                    GameObject begin = Instantiate(beginIcon);
-                    begin.transform.SetParent(tileObj.transform, false);
-                    begin.transform.localPosition = Vector3.zero;
-
-                    tile.firstTile = true;
-                }
-                ++idTileNote;
+                return;
             }
+
+            GameObject tileObj = Instantiate(tilePrefabs[(int)songStyle]);
+            tileObj.transform.SetParent(transform, false);
+            // Picks one of 4 columns, each 270 wide and centred on 0. The possible x values
+            // are -405, -135, 135 and 405.
+            tileObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(0, 4) * 270 - 540 + 135, 2400, 0);
+
+            pt1_Tile tile = tileObj.GetComponent<pt1_Tile>();
+
+            tile.idTile = idTileNote;
+
+
+            // Tile ids wrap over the song, so endless modes loop the notes.
+            if (tileNotes[idTileNote % tileNotes.Length].notes.Length == 0)
+            {
+                GameObject delay = Instantiate(delayIcon);
+                delay.transform.SetParent(tileObj.transform, false);
+                delay.transform.localPosition = Vector3.zero;
+                tile.delayTile = true;
+            }
+            nextHeight += 480;
+
+
+
+            if (idTileNote == 0)
+            {
+                GameObject begin = Instantiate(beginIcon);
+                begin.transform.SetParent(tileObj.transform, false);
+                begin.transform.localPosition = Vector3.zero;
+
+                tile.firstTile = true;
+            }
+            ++idTileNote;
         }
     }
 
